@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShotGun : RangedWeapon
+{
+    public ShotGun() : base() { }
+}

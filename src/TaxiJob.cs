@@ -1,0 +1,304 @@
+using System;
+using UnityEngine;
+
+public class TaxiJob : MonoBehaviour
+{
+    [Serializable]
+    public class DataPositions
+    {
+        public GameObject startPosition;
+
+        public GameObject endPosition;
+    }
+
+    public enum STAGE_QUEST
+    {
+        NONE,
+        GO_TO_PASSENGER,
+        TAKE_PASSENGER
+    }
+
+
+    public TaxiJob.DataPositions[] positions;
+
+    [SerializeField]
+    private bool _bossQuestNPC;
+
+    private TaxiJob.STAGE_QUEST stageQuest;
+
+    private CharLife passenger_charLige;
+
+    private CarLife passenger_Car;
+
+    private Transform tr_playerCar;
+
+    private Transform tr_passenger;
+
+    private AICharacter botAIChar;
+
+    private int indexPosition = -1;
+
+    [SerializeField]
+    private float _passengerDestroyTime = 5f;
+
+    private UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter _thirdPersonCharacter;
+
+    private AICharacter _aiCharacter;
+
+    private AIChar _aiChar;
+
+    /// <summary>
+    /// Starts from indexPosition -1, so the first call selects entry 0. Every pickup and drop-off
+    /// marker is hidden first, and Update re-shows only the current pair. Past the last entry the
+    /// index wraps to 0 and false is returned, which ActiveSubQuest treats as mission success. An
+    /// empty positions array therefore succeeds on the first call.
+    /// </summary>
+    private bool NextDataPositions()
+    {
+        this.indexPosition++;
+        foreach (TaxiJob.DataPositions dataPositions in this.positions)
+        {
+            dataPositions.startPosition.SetActive(false);
+            dataPositions.endPosition.SetActive(false);
+        }
+        if (this.indexPosition >= this.positions.Length)
+        {
+            this.indexPosition = 0;
+            return false;
+        }
+        return true;
+    }
+
+    private void OnEnable()
+    {
+        // Removing a freshly built delegate in OnDisable works because delegates compare equal by
+        // target and method.
+        GTAQuestSystem.OnQuestCompleted += new Action<bool>(this.OnQuestComplate);
+        CarEnterBtn.inst.OnGetInTheCar.AddListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetInTheCar));
+        CarEnterBtn.inst.OnGetOutTheCar.AddListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetOutTheCar));
+        // Enabling the component spawns the first passenger at once.
+        this.ActiveSubQuest();
+    }
+
+    private void OnDisable()
+    {
+        GTAQuestSystem.OnQuestCompleted -= new Action<bool>(this.OnQuestComplate);
+        CarEnterBtn.inst.OnGetInTheCar.RemoveListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetInTheCar));
+        CarEnterBtn.inst.OnGetOutTheCar.RemoveListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetOutTheCar));
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+        // Checked before any stage, so the passenger's death fails the mission whether walking or
+        // riding.
+        if (this.passenger_charLige.CurrentHealth <= 0f)
+        {
+            base.transform.GetComponentInParent<BaseQuest>().Completed(false);
+        }
+        else
+        {
+            // Branches are not chained with else, so a stage change takes effect within the same
+            // frame.
+            if (this.stageQuest == TaxiJob.STAGE_QUEST.NONE)
+            {
+                // Player not in a car: the passenger walks to the pickup point.
+                this.botAIChar.Follow(this.positions[this.indexPosition].startPosition.transform.position);
+                if (!this.positions[this.indexPosition].startPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].startPosition.SetActive(true);
+                }
+                if (this.positions[this.indexPosition].endPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].endPosition.SetActive(false);
+                }
+                if (this.tr_playerCar && this.PassangerGoToCar(this.tr_passenger, this.tr_playerCar))
+                {
+                    this.stageQuest = TaxiJob.STAGE_QUEST.TAKE_PASSENGER;
+                }
+            }
+            if (this.stageQuest == TaxiJob.STAGE_QUEST.GO_TO_PASSENGER)
+            {
+                // Following its own position keeps the passenger standing while the driver
+                // approaches.
+                this.botAIChar.Follow(this.botAIChar.transform.position);
+                if (!this.positions[this.indexPosition].startPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].startPosition.SetActive(true);
+                }
+                if (this.positions[this.indexPosition].endPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].endPosition.SetActive(false);
+                }
+                if (this.tr_playerCar && this.PassangerGoToCar(this.tr_passenger, this.tr_playerCar))
+                {
+                    this.stageQuest = TaxiJob.STAGE_QUEST.TAKE_PASSENGER;
+                }
+            }
+            if (this.stageQuest == TaxiJob.STAGE_QUEST.TAKE_PASSENGER)
+            {
+                if (this.positions[this.indexPosition].startPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].startPosition.SetActive(false);
+                }
+                if (!this.positions[this.indexPosition].endPosition.activeSelf)
+                {
+                    this.positions[this.indexPosition].endPosition.SetActive(true);
+                }
+                if (this.passenger_Car.CurrentHealth <= 0f)
+                {
+                    base.transform.GetComponentInParent<BaseQuest>().Completed(false);
+                    return;
+                }
+                // Drop-off counts within 2 units of the end marker. The passenger loses the arrow
+                // and map marker, is put out, and the next fare starts.
+                if (Vector3.Distance(this.positions[this.indexPosition].endPosition.transform.position, this.tr_playerCar.position) <= 2f)
+                {
+                    UnityEngine.Object.Destroy(this.tr_passenger.gameObject.GetComponent<TargetArrowNPC>());
+                    this.tr_passenger.gameObject.AddComponent<IsCameraFarAwayThenDestroyNPC>();
+                    this.GetOutPassenger();
+                    IndicateObjOnMap component = this.tr_passenger.GetComponent<IndicateObjOnMap>();
+                    if (component)
+                    {
+                        // Disabled before removal so it stops acting this frame.
+                        component.enabled = false;
+                        UnityEngine.Object.DestroyImmediate(component);
+                    }
+                    this.ActiveSubQuest();
+                }
+            }
+        }
+    }
+
+    private bool PassangerGoToCar(Transform passanger, Transform car)
+    {
+        // Only 1.5–6 units matters. Farther, the passenger does nothing; closer, they board.
+        float num = Vector3.Distance(this.tr_passenger.position, this.tr_playerCar.position);
+        if (num > 1.5f && num <= 6f)
+        {
+            if (this._thirdPersonCharacter == null)
+            {
+                this._thirdPersonCharacter = this.tr_passenger.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>();
+            }
+            if (this._aiCharacter == null)
+            {
+                this._aiCharacter = this.tr_passenger.GetComponent<AICharacter>();
+            }
+            if (this._aiChar == null)
+            {
+                this._aiChar = this.tr_passenger.GetComponent<AIChar>();
+            }
+            if (!this._aiCharacter.enabled)
+            {
+                this._aiCharacter.enabled = true;
+            }
+            if (this._aiChar.enabled)
+            {
+                this._aiChar.enabled = false;
+            }
+            this._thirdPersonCharacter.Move((this.tr_playerCar.position - this.tr_passenger.position).normalized, false, false);
+        }
+        else if (num <= 1.5f)
+        {
+            // Boarding hides the passenger instead of seating a model; the AI components are
+            // re-enabled for when GetOutPassenger shows them again.
+            this.tr_passenger.gameObject.SetActive(false);
+            this.tr_passenger.GetComponent<AICharacter>().enabled = true;
+            this.tr_passenger.GetComponent<AIChar>().enabled = true;
+            return true;
+        }
+        return false;
+    }
+
+    private void ActiveSubQuest()
+    {
+        // Stage is reset before advancing, so a new fare always begins with the walk to pickup.
+        this.stageQuest = TaxiJob.STAGE_QUEST.NONE;
+        if (!this.NextDataPositions())
+        {
+            base.transform.GetComponentInParent<BaseQuest>().Completed(true);
+            return;
+        }
+        GameObject gameObject = this.SpawnHuman(this.positions[this.indexPosition].startPosition.transform.position);
+        gameObject.AddComponent<IndicateObjOnMap>();
+        this.passenger_charLige = gameObject.GetComponent<CharLife>();
+        this.tr_passenger = gameObject.transform;
+        this.botAIChar = gameObject.GetComponent<AICharacter>();
+        // Null when the player is on foot; OnGetInTheCar fills it in later.
+        this.tr_playerCar = CarEnterBtn.inst.GetTargetCar();
+        if (this.tr_playerCar)
+        {
+            this.passenger_Car = this.tr_playerCar.GetComponent<CarLife>();
+        }
+        gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.GREEN;
+        gameObject.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(true);
+        gameObject.GetComponent<AICharacter>().enabled = true;
+        // AICharacter drives the walk to the pickup; AIChar stays off while the passenger belongs
+        // to this job.
+        gameObject.GetComponent<AIChar>().enabled = false;
+    }
+
+    private void GetOutPassenger()
+    {
+        Vector3 origin = this.tr_playerCar.position;
+        // Range(0, 100) yields 0–99, so 51–99 (49 of 100) place the passenger on the car's right,
+        // the other 51 on its left.
+        float num = UnityEngine.Random.Range(0, 100) > 50 ? 1f : -1f;
+        // 1.5 units along the car's right axis, signed by the side chosen above.
+        this.tr_passenger.transform.position = new Ray(origin, this.tr_playerCar.right).GetPoint(1.5f * num);
+        this.tr_passenger.gameObject.SetActive(true);
+        // Removed after _passengerDestroyTime seconds, 5 by default.
+        UnityEngine.Object.Destroy(this.tr_passenger.gameObject, this._passengerDestroyTime);
+    }
+
+    private void OnGetInTheCar(CharLife charLife, CarLife carLife)
+    {
+        // Only the player-controlled character counts; NPCs entering cars are ignored.
+        bool flag = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
+        if (flag)
+        {
+            this.passenger_Car = carLife;
+            this.tr_playerCar = carLife.transform;
+            this.stageQuest = TaxiJob.STAGE_QUEST.GO_TO_PASSENGER;
+        }
+    }
+
+    private void OnGetOutTheCar(CharLife charLife, CarLife carLife)
+    {
+        bool flag = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
+        if (flag)
+        {
+            // Leaving the car mid-ride puts the passenger out beside it and returns to waiting for
+            // pickup.
+            if (this.stageQuest == TaxiJob.STAGE_QUEST.TAKE_PASSENGER)
+            {
+                this.GetOutPassenger();
+                this.stageQuest = TaxiJob.STAGE_QUEST.GO_TO_PASSENGER;
+            }
+            this.passenger_Car = null;
+            this.tr_playerCar = null;
+        }
+    }
+
+    private GameObject SpawnHuman(Vector3 position)
+    {
+        if (this._bossQuestNPC)
+        {
+            GameObject gameObject = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.bosses).gameObject;
+            GameObject gameobject = UnityEngine.Object.Instantiate(gameObject);
+            gameobject.transform.position = position;
+            return gameobject;
+        }
+        GameObject gameObject2 = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.footPassangers).gameObject;
+        GameObject gameobject2 = UnityEngine.Object.Instantiate(gameObject2);
+        gameobject2.transform.position = position;
+        return gameobject2;
+    }
+
+    private void OnQuestComplate(bool state)
+    {
+        if (state)
+        {
+        }
+    }
+}
