@@ -66,6 +66,8 @@ public class GTADialogWindow : MonoBehaviour {
 
     private void Close()
     {
+        // Destroy takes effect at the end of the frame; until then Update must not pause again.
+        enabled = false;
         UIManager.Remove(GetComponent<Canvas>());
         AppInfo.Instance.Pause = false;
         Destroy(gameObject);

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+
+/// <summary>
+/// An NPC's roaming AI: it walks to a random point nearby, then picks another.
+/// </summary>
+[RequireComponent(typeof(ThirdPersonCharacter))]
+public class AIChar : MonoBehaviour
+{
+    public float roamRadius = 10;
+
+    Vector3 _point;
+
+    void OnEnable()
+    {
+        _point = transform.position;
+    }
+
+    void Update()
+    {
+        var character = GetComponent<ThirdPersonCharacter>();
+        if (character.isStandable) return;
+        var to = _point - transform.position;
+        to.y = 0;
+        if (to.magnitude > 0.5f)
+        {
+            character.Move(to.normalized, false, false);
+        }
+        else
+        {
+            _point = transform.position + new Vector3(Random.Range(-roamRadius, roamRadius), 0, Random.Range(-roamRadius, roamRadius));
+        }
+    }
+}

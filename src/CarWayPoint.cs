@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A road waypoint and the ones it links to.
+/// </summary>
+public class CarWayPoint : MonoBehaviour
+{
+    public List<CarWayPoint> list_otm = new List<CarWayPoint>();
+}

@@ -1,0 +1,73 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The player: the inventory, and the weapon in hand, which it drives each frame.
+/// </summary>
+public class CharParameters : MonoBehaviour
+{
+    public static CharParameters inst;
+
+    public int InventarMolotov, InventarGrenades;
+    public Weapon.WeaponID weaponID;
+
+    Weapon _weapon;
+
+    void Awake()
+    {
+        inst = this;
+    }
+
+    void Start()
+    {
+        SetWeapon(weaponID);
+    }
+
+    /// <summary>
+    /// Takes the weapon for id from WeaponAsset into the hand, loaded.
+    /// </summary>
+    public void SetWeapon(Weapon.WeaponID id)
+    {
+        if (_weapon) Destroy(_weapon.gameObject);
+        weaponID = id;
+        var weapon = WeaponAsset.Instance.GetWeapon(id);
+        if (!weapon) return;
+        _weapon = Instantiate(weapon, transform.position, transform.rotation);
+        _weapon.transform.SetParent(transform);
+        _weapon.WeaponAmmo = _weapon.maxWeaponAmmo;
+        _weapon.OnReloading += OnReloading;
+    }
+
+    /// <summary>
+    /// The HUD's attack button: pressing starts the attack, releasing stops it.
+    /// </summary>
+    public void AttackButton(bool pressed)
+    {
+        if (!_weapon) return;
+        if (pressed) _weapon.StartAttack(1);
+        else _weapon.StopAttack();
+    }
+
+    void Update()
+    {
+        if (!_weapon) return;
+        // A molotov's ammo is the inventory, which each throw spends.
+        var molotov = _weapon.weaponID == Weapon.WeaponID.molotov;
+        if (molotov) _weapon.WeaponAmmo = InventarMolotov;
+        _weapon.ManualUpdate(Time.deltaTime);
+        if (molotov) InventarMolotov = _weapon.WeaponAmmo;
+    }
+
+    void OnReloading()
+    {
+        if (_weapon.weaponID != Weapon.WeaponID.molotov) StartCoroutine(Reload(_weapon));
+    }
+
+    IEnumerator Reload(Weapon weapon)
+    {
+        weapon.reloading = true;
+        yield return new WaitForSeconds(weapon.reloadingTime);
+        weapon.WeaponAmmo = weapon.maxWeaponAmmo;
+        weapon.reloading = false;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The guide arrows' colours.
+/// </summary>
+public class JoinArrow
+{
+    public enum ColorArrow { GREEN }
+}
