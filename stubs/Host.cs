@@ -30,9 +30,10 @@ namespace UnityEngine
         /// <summary>Builds a prefab: what build creates is an asset outside the scene, whose scripts don't run.</summary>
         public static T Asset<T>(Func<T> build)
         {
+            var was = building;
             building = true;
             try { return build(); }
-            finally { building = false; }
+            finally { building = was; }
         }
 
         internal static void Register(GameObject g)
@@ -52,9 +53,9 @@ namespace UnityEngine
                 b.started = true;
                 Send(b, "Start");
             }
-            foreach (var b in Scripts()) if (b.on) Send(b, "FixedUpdate");
+            foreach (var b in Scripts()) if (b.on && b.started) Send(b, "FixedUpdate");
             Physics.Step(Time.deltaTime);
-            foreach (var b in Scripts()) if (b.on) Send(b, "Update");
+            foreach (var b in Scripts()) if (b.on && b.started) Send(b, "Update");
             foreach (var c in coroutines.ToList())
             {
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy || (frame > c.frame && Time.time >= c.wakeAt && !Advance(c))) coroutines.Remove(c);

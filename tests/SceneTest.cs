@@ -61,20 +61,29 @@ public abstract class SceneTest
         });
     }
 
-    /// <summary>The player drives the car there.</summary>
+    /// <summary>The player drives the car there, or until a dialog pauses the game.</summary>
     protected static void Drive(Component car, Vector3 to, float speed = 10)
     {
         RunUntil(() =>
         {
             var way = to - car.transform.position;
-            car.GetComponent<Rigidbody>().velocity = way.magnitude > 0.3f ? way.normalized * speed : Vector3.zero;
-            return way.magnitude <= 0.3f;
+            car.GetComponent<Rigidbody>().velocity = way.magnitude > 0.3f ? way.normalized * Math.Min(speed, way.magnitude * 25) : Vector3.zero;
+            return way.magnitude <= 0.3f || Time.timeScale == 0;
         });
     }
 
     protected static T Marker<T>(string name, Component parent, Vector3 position) where T : Component
     {
         return Add<T>(name, null, parent ? parent.transform : null, position);
+    }
+
+    /// <summary>Makes the object a car.</summary>
+    protected static void CarParts(Component c)
+    {
+        c.gameObject.AddComponent<CarLife>();
+        c.gameObject.AddComponent<RCC_CarControllerV3>();
+        c.gameObject.AddComponent<Rigidbody>();
+        c.Sphere(1, false);
     }
 
     protected static CarLife CarPrefab()
@@ -84,12 +93,7 @@ public abstract class SceneTest
 
     protected static CarLife Car(Vector3 position)
     {
-        return Add<CarLife>("Car", c =>
-        {
-            c.gameObject.AddComponent<RCC_CarControllerV3>();
-            c.gameObject.AddComponent<Rigidbody>();
-            c.Sphere(1, false);
-        }, null, position);
+        return Add<Transform>("Car", CarParts, null, position).GetComponent<CarLife>();
     }
 
     /// <summary>The camera, the player, the HUD's car button and a car beside the player.</summary>
