@@ -56,7 +56,7 @@ public abstract class SceneTest
         RunUntil(() =>
         {
             var way = to - player.transform.position;
-            player.GetComponent<ThirdPersonCharacter>().Move(way.magnitude > 0.1f ? way : Vector3.zero, false, false);
+            player.GetComponent<ThirdPersonCharacter>().Move(way.magnitude > 0.1f ? way.normalized : Vector3.zero, false, false);
             return way.magnitude <= 0.1f || Time.timeScale == 0;
         });
     }
@@ -121,7 +121,7 @@ public abstract class SceneTest
             prefab = Host.Asset(() => Add<AICharacter>("Npc", n =>
             {
                 n.gameObject.AddComponent<CharLife>();
-                n.gameObject.AddComponent<AIChar>();
+                if (type == NpcTypes.NpcType.footPassangers) n.gameObject.AddComponent<AIChar>();
             })).transform
         });
         Host.resources["NpcAsset"] = asset;
