@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +11,7 @@ public class CharParameters : MonoBehaviour
     public Weapon.WeaponID weaponID;
 
     Weapon _weapon;
+    float _reloadedAt;
 
     void Awake()
     {
@@ -51,6 +51,11 @@ public class CharParameters : MonoBehaviour
     void Update()
     {
         if (!_weapon) return;
+        if (_weapon.reloading && Time.time >= _reloadedAt)
+        {
+            _weapon.WeaponAmmo = _weapon.maxWeaponAmmo;
+            _weapon.reloading = false;
+        }
         // A molotov's ammo is the inventory, which each throw spends.
         var molotov = _weapon.weaponID == Weapon.WeaponID.molotov;
         if (molotov) _weapon.WeaponAmmo = InventarMolotov;
@@ -58,16 +63,13 @@ public class CharParameters : MonoBehaviour
         if (molotov) InventarMolotov = _weapon.WeaponAmmo;
     }
 
+    /// <summary>
+    /// Update refills the ammo after reloadingTime; a molotov is refilled only by the inventory.
+    /// </summary>
     void OnReloading()
     {
-        if (_weapon.weaponID != Weapon.WeaponID.molotov) StartCoroutine(Reload(_weapon));
-    }
-
-    IEnumerator Reload(Weapon weapon)
-    {
-        weapon.reloading = true;
-        yield return new WaitForSeconds(weapon.reloadingTime);
-        weapon.WeaponAmmo = weapon.maxWeaponAmmo;
-        weapon.reloading = false;
+        if (_weapon.weaponID == Weapon.WeaponID.molotov) return;
+        _weapon.reloading = true;
+        _reloadedAt = Time.time + _weapon.reloadingTime;
     }
 }

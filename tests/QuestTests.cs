@@ -84,9 +84,11 @@ public class QuestTests : SceneTest
     public void DialogShowsItsTextsAndPausesUntilAButtonIsPressed()
     {
         DialogPrefab();
+        Add<Canvas>("HUD").sortingOrder = 5;
         var accepted = false;
         var dialog = GTADialogWindow.Show("Title", "Text", 10, 20, () => accepted = true);
         Host.Frame();
+        Assert.Equal(6, dialog.GetComponent<Canvas>().sortingOrder);
         Assert.Equal(new[] { "Title", "Text", "10", "20" }, new[] { dialog.titleText.text, dialog.descrText.text, dialog.goldText.text, dialog.expText.text });
         Assert.True(dialog.acceptButton.gameObject.activeSelf);
         Assert.False(dialog.discardButton.gameObject.activeSelf);

@@ -30,7 +30,7 @@ public class UiTests : SceneTest
             c.comixImage = Add<Image>("Page", null, c.transform);
             c.comixText = Add<Text>("Text", null, c.transform);
             c.comixSprites = new[] { new Sprite(), new Sprite() };
-            c.comixTexts = new[] { "Comix1", "Comix2" };
+            c.comixTexts = new[] { "Comix1", "Untranslated" };
         });
         comic.gameObject.SetActive(false);
         Add<ComixShower>("ComixShower", s => s.comix = comic.gameObject);
@@ -56,7 +56,7 @@ public class UiTests : SceneTest
         Assert.Equal("The city sleeps. You don't.", comic.comixText.text);
         Assert.Same(comic.comixSprites[0], comic.comixImage.sprite);
         Click();
-        Assert.Equal("Every street has a price. Time to collect.", comic.comixText.text);
+        Assert.Equal("Untranslated", comic.comixText.text);
         Click();
         Assert.False(comic);
         Assert.Equal(1, Time.timeScale);
