@@ -10,21 +10,22 @@ public class AIChar : MonoBehaviour
     public float roamRadius = 10;
 
     Vector3 _point;
+    ThirdPersonCharacter _character;
 
     void OnEnable()
     {
         _point = transform.position;
+        _character = GetComponent<ThirdPersonCharacter>();
     }
 
     void Update()
     {
-        var character = GetComponent<ThirdPersonCharacter>();
-        if (character.isStandable) return;
+        if (_character.isStandable) return;
         var to = _point - transform.position;
         to.y = 0;
         if (to.magnitude > 0.5f)
         {
-            character.Move(to.normalized, false, false);
+            _character.Move(to.normalized, false, false);
         }
         else
         {

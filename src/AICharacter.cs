@@ -13,17 +13,20 @@ public class AICharacter : MonoBehaviour
     Vector3 _point;
     Transform _target;
     bool _attack;
+    ThirdPersonCharacter _character;
+    Weapon _weapon;
 
     void Awake()
     {
         _point = transform.position;
+        _character = GetComponent<ThirdPersonCharacter>();
     }
 
     void Start()
     {
         // The NPC's ammo is refilled at once.
-        var weapon = GetComponentInChildren<Weapon>();
-        if (weapon) weapon.OnReloading += () => weapon.WeaponAmmo = weapon.maxWeaponAmmo;
+        _weapon = GetComponentInChildren<Weapon>();
+        if (_weapon) _weapon.OnReloading += () => _weapon.WeaponAmmo = _weapon.maxWeaponAmmo;
     }
 
     public void Follow(Vector3 point)
@@ -50,19 +53,18 @@ public class AICharacter : MonoBehaviour
         var goal = _target ? _target.position : _point;
         var to = goal - transform.position;
         to.y = 0;
-        var weapon = GetComponentInChildren<Weapon>();
-        var reach = _attack && weapon ? weapon.range : stopDistance;
-        GetComponent<ThirdPersonCharacter>().Move(to.magnitude > reach ? to.normalized : Vector3.zero, false, false);
-        if (!weapon) return;
+        var reach = _attack && _weapon ? _weapon.range : stopDistance;
+        _character.Move(to.magnitude > reach ? to.normalized : Vector3.zero, false, false);
+        if (!_weapon) return;
         if (_attack && to.magnitude <= reach)
         {
             transform.LookAt(goal);
-            if (!weapon.shooting) weapon.StartAttack(1);
+            if (!_weapon.shooting) _weapon.StartAttack(1);
         }
-        else if (weapon.shooting)
+        else if (_weapon.shooting)
         {
-            weapon.StopAttack();
+            _weapon.StopAttack();
         }
-        weapon.ManualUpdate(Time.deltaTime);
+        _weapon.ManualUpdate(Time.deltaTime);
     }
 }

@@ -73,4 +73,18 @@ public class WeaponTests : SceneTest
         Host.Run(2);
         Assert.Equal(70, target.CurrentHealth);
     }
+
+    [Fact]
+    public void AttackingEnemyComesWithinItsWeaponsRangeAndShoots()
+    {
+        var player = Player();
+        var enemy = Add<AICharacter>("Enemy", null, null, new Vector3(0, 0, 30));
+        var pistol = Object.Instantiate(RangedPrefab<Pistol>(Weapon.WeaponID.pistol));
+        pistol.range = 10;
+        pistol.transform.SetParent(enemy.transform);
+        pistol.transform.localPosition = Vector3.zero;
+        enemy.Attack(player.transform);
+        RunUntil(() => player.GetComponent<CharLife>().CurrentHealth < 100, 10);
+        Assert.InRange(Vector3.Distance(enemy.transform.position, player.transform.position), 9.5f, 10);
+    }
 }
