@@ -122,6 +122,7 @@ namespace UnityEngine
         /// <summary>Calls a message by name, private or public; an exception is logged and the frame goes on.</summary>
         internal static void Send(Component c, string name, params object[] args)
         {
+            if (!(c is MonoBehaviour)) return;
             var key = (c.GetType(), name);
             if (!methods.TryGetValue(key, out var m))
             {
@@ -131,7 +132,7 @@ namespace UnityEngine
                 }
                 methods[key] = m;
             }
-            if (m == null || !(c is MonoBehaviour)) return;
+            if (m == null) return;
             try { m.Invoke(c, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
