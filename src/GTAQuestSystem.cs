@@ -66,7 +66,16 @@ public class GTAQuestSystem : MonoBehaviour
         inst.AcceptIter();
     }
 
-    public static void DeclineQuest() { }
+    /// <summary>
+    /// A declined story quest is offered again after its delay; a declined side quest stays until
+    /// Work hides it.
+    /// </summary>
+    public static void DeclineQuest()
+    {
+        if (!questIsReady) return;
+        inst.curQuest = null;
+        questIsReady = false;
+    }
 
     public BaseQuest CurrentQuest { get { return curQuest; } }
 

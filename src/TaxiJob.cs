@@ -157,6 +157,8 @@ public class TaxiJob : MonoBehaviour
                     UnityEngine.Object.Destroy(this.tr_passenger.gameObject.GetComponent<TargetArrowNPC>());
                     this.tr_passenger.gameObject.AddComponent<IsCameraFarAwayThenDestroyNPC>();
                     this.GetOutPassenger();
+                    // Removed after _passengerDestroyTime seconds, 5 by default.
+                    UnityEngine.Object.Destroy(this.tr_passenger.gameObject, this._passengerDestroyTime);
                     IndicateObjOnMap component = this.tr_passenger.GetComponent<IndicateObjOnMap>();
                     if (component)
                     {
@@ -247,8 +249,6 @@ public class TaxiJob : MonoBehaviour
         // 1.5 units along the car's right axis, signed by the side chosen above.
         this.tr_passenger.transform.position = new Ray(origin, this.tr_playerCar.right).GetPoint(1.5f * num);
         this.tr_passenger.gameObject.SetActive(true);
-        // Removed after _passengerDestroyTime seconds, 5 by default.
-        UnityEngine.Object.Destroy(this.tr_passenger.gameObject, this._passengerDestroyTime);
     }
 
     private void OnGetInTheCar(CharLife charLife, CarLife carLife)

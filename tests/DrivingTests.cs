@@ -76,6 +76,16 @@ public class DrivingTests : SceneTest
         Assert.True(CharParameters.inst.gameObject.activeSelf);
         Assert.Null(CarEnterBtn.inst.GetTargetCar());
         Assert.Empty(results);
+
+        // The passenger waits to be picked up again, and that fare is delivered.
+        Host.Run(6);
+        Assert.True(passenger);
+        PressCarButton();
+        Drive(car, passenger.transform.position);
+        Assert.False(passenger.gameObject.activeSelf);
+        Drive(car, End1);
+        Assert.True(passenger.gameObject.activeSelf);
+        Assert.Equal(Start2, Object.FindObjectsOfType<AIChar>().Last().transform.position);
     }
 
     [Fact]

@@ -72,6 +72,29 @@ public class QuestTests : SceneTest
         Assert.InRange(Time.time, 30, 31);
     }
 
+    static string Decline()
+    {
+        RunUntil(() => Object.FindObjectOfType<GTADialogWindow>());
+        var dialog = Object.FindObjectOfType<GTADialogWindow>();
+        Host.Click(dialog.discardButton);
+        Host.Frame();
+        return dialog.titleText.text;
+    }
+
+    [Fact]
+    public void DeclinedStoryQuestIsOfferedAgainAfterItsDelay()
+    {
+        QuestSystem(new[] { FindQuest("Story", Vector3.zero, 25) }, FindQuest("Side", Vector3.zero));
+        Assert.Equal(new[] { "Side", "Story", "Side" }, new[] { Decline(), Decline(), Decline() });
+        Assert.InRange(Time.time, 25, 26);
+
+        // The declined side quest brings no new offer until it is hidden, 20 s before the story quest.
+        RunUntil(() => GTAQuestSystem.inst.CurrentQuest == null && !Object.FindObjectOfType<GTADialogWindow>());
+        Assert.InRange(Time.time, 30, 31);
+        Assert.Equal("Story", AcceptOffer().name);
+        Assert.InRange(Time.time, 50, 51);
+    }
+
     [Fact]
     public void PastTheLastStoryQuestRandomQuestsAreOffered()
     {
