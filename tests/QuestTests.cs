@@ -10,6 +10,15 @@ public class QuestTests : SceneTest
         return Quest<FindItemJob>(name, BaseQuest.QuestType.find_item, j => j.Sphere(1), item, delay);
     }
 
+    static string Decline()
+    {
+        RunUntil(() => Object.FindObjectOfType<GTADialogWindow>());
+        var dialog = Object.FindObjectOfType<GTADialogWindow>();
+        Host.Click(dialog.discardButton);
+        Host.Frame();
+        return dialog.titleText.text;
+    }
+
     [Fact]
     public void StoryQuestIsOfferedAfterItsDelayAndPaysOnSuccess()
     {
@@ -64,21 +73,11 @@ public class QuestTests : SceneTest
         Assert.Equal(100, AchievementsManager.Gold);
 
         // The next side offer is declined; 20 s before the story quest it is hidden.
-        RunUntil(() => Object.FindObjectOfType<GTADialogWindow>());
-        Host.Click(Object.FindObjectOfType<GTADialogWindow>().discardButton);
+        Assert.Equal("Side", Decline());
         RunUntil(() => GTAQuestSystem.inst.CurrentQuest == null);
         Assert.InRange(Time.time, 10, 11);
         Assert.Equal("Story", AcceptOffer().name);
         Assert.InRange(Time.time, 30, 31);
-    }
-
-    static string Decline()
-    {
-        RunUntil(() => Object.FindObjectOfType<GTADialogWindow>());
-        var dialog = Object.FindObjectOfType<GTADialogWindow>();
-        Host.Click(dialog.discardButton);
-        Host.Frame();
-        return dialog.titleText.text;
     }
 
     [Fact]
