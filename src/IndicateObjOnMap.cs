@@ -18,13 +18,15 @@ public class IndicateObjOnMap : MonoBehaviour
 
     void OnDisable()
     {
-        // If no free mark was found, mark is null and this line throws.
-        mark.target = null;
+        // No mark to free if none was free.
+        if (mark)
+            mark.target = null;
     }
 
     void OnDestroy()
     {
-        mark.target = null;
+        if (mark)
+            mark.target = null;
     }
 
     void SetMarks()

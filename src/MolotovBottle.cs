@@ -23,7 +23,8 @@ public class MolotovBottle : MonoBehaviour {
         if (other.gameObject.tag != "Player")
         {
             Instantiate(firePrefab, transform.position, new Quaternion());
-            audioSource.Play();
+            // The bottle goes at once, so the sound plays from its own object.
+            AudioSource.PlayClipAtPoint(audioSource.clip, transform.position);
             Destroy(gameObject);
         }
     }

@@ -45,14 +45,13 @@ public class RangedWeapon : Weapon
         // Runs before the ammo check, so the stamina hook fires even on an empty shot.
         OnStaminaConsumingMethod();
 
-        // Only exactly zero stops the shot; if bulletsConsumedPerShot does not divide the ammo
-        // evenly, ammo can go negative and shots keep firing.
+        // Ammo stops at zero, so the last shot may use fewer bullets than bulletsConsumedPerShot.
         if (weaponAmmo == 0)
         {
             return;
         }
 
-        weaponAmmo -= bulletsConsumedPerShot;
+        weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 
         audioSource.volume = MSound.volume;
         // Stop before Play restarts the clip, so rapid shots each get an audible start.

@@ -18,7 +18,7 @@ public class RocketGun : RangedWeapon
             return;
         }
 
-        weaponAmmo -= bulletsConsumedPerShot;
+        weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 
         // Unlike RangedWeapon, the volume is not set from MSound here.
         audioSource.Stop();

@@ -57,7 +57,7 @@ public class StopTheCarJob : MonoBehaviour {
         // units of it.
         if(rbCar.velocity.magnitude < 0.5f && Vector3.Distance(curJob.position, Camera.main.transform.position) < 30)
         {
-            GetComponent<BaseQuest>().Completed(true);
+            GetComponentInParent<BaseQuest>().Completed(true);
             curJob.GetComponent<RCC_AICarController>().enabled = false;
             Destroy(curJob.gameObject, 3f);
         }

@@ -225,6 +225,7 @@ public class TaxiJob : MonoBehaviour
         gameObject.AddComponent<IndicateObjOnMap>();
         this.passenger_charLige = gameObject.GetComponent<CharLife>();
         this.tr_passenger = gameObject.transform;
+        this._thirdPersonCharacter = null; this._aiCharacter = null; this._aiChar = null;
         this.botAIChar = gameObject.GetComponent<AICharacter>();
         // Null when the player is on foot; OnGetInTheCar fills it in later.
         this.tr_playerCar = CarEnterBtn.inst.GetTargetCar();

@@ -52,7 +52,7 @@ public class TaxiPermanently : MonoBehaviour {
 
     /// <summary>
     /// Only subscribes when CarEnterBtn.inst already exists; otherwise Update subscribes once the
-    /// instance appears.
+    /// instance appears. Re-enabled, it goes on with the current fare.
     /// </summary>
     private void OnEnable()
     {
@@ -61,18 +61,20 @@ public class TaxiPermanently : MonoBehaviour {
             carEnterBtn = CarEnterBtn.inst;
             carEnterBtn.OnGetInTheCar.AddListener(OnGetInTheCar);
             carEnterBtn.OnGetOutTheCar.AddListener(OnGetOutTheCar);
-            ActiveSubQuest();
+            if (indexPosition < 0)
+                ActiveSubQuest();
         }
     }
 
     /// <summary>
-    /// Uses CarEnterBtn.inst directly, so it needs that instance to still exist when this component
-    /// is disabled.
+    /// Unsubscribes from the button it subscribed to, if that still exists.
     /// </summary>
     private void OnDisable()
     {
-        CarEnterBtn.inst.OnGetInTheCar.RemoveListener(OnGetInTheCar);
-        CarEnterBtn.inst.OnGetOutTheCar.RemoveListener(OnGetOutTheCar);
+        if (!carEnterBtn)
+            return;
+        carEnterBtn.OnGetInTheCar.RemoveListener(OnGetInTheCar);
+        carEnterBtn.OnGetOutTheCar.RemoveListener(OnGetOutTheCar);
     }
 
     CarEnterBtn carEnterBtn;
@@ -90,6 +92,8 @@ public class TaxiPermanently : MonoBehaviour {
             ActiveSubQuest();
         }
         #endregion
+        if (!carEnterBtn)
+            return;
 
         #region Wait next car
         if (isWaitNextCar)
@@ -107,11 +111,12 @@ public class TaxiPermanently : MonoBehaviour {
         }
         #endregion
 
-        // Once the passenger is dead the index is pinned to 0 and nothing else runs until a new
-        // sub-quest starts.
+        // Once the passenger is dead the index is pinned to 0 and a new sub-quest starts after
+        // delayNextCar.
         if (passenger_charLige.CurrentHealth <= 0)
         {
             indexPosition = 0;
+            isWaitNextCar = true;
             return;
         }
         if (stageQuest == STAGE_QUEST.NONE)
@@ -152,10 +157,12 @@ public class TaxiPermanently : MonoBehaviour {
                 taxiMiniMapMark.target = null;
             }
 
-            // If the car is destroyed mid-ride the stage drops back to NONE, and the passenger
-            // again heads for the pickup point.
+            // If the car is destroyed mid-ride the passenger gets out, the stage drops back to NONE,
+            // and the passenger again heads for the pickup point until the player is in a car.
             if (passenger_Car.CurrentHealth <= 0)
             {
+                GetOutPassenger();
+                tr_playerCar = null;
                 stageQuest = STAGE_QUEST.NONE;
                 return;
             }
@@ -187,8 +194,9 @@ public class TaxiPermanently : MonoBehaviour {
                     UINotification.ShowNotification(null, XLocalization.Get(idMessageComplite) + " " + money.ToString(), 3f, false, AchievementsUI.Instance.ShowProfileWindow, UINotificationParameters.TopSmall);
                 }
 
-                // Starts the delayNextCar countdown in Update; the stage stays TAKE_PASSENGER
-                // until ActiveSubQuest resets it.
+                // Starts the delayNextCar countdown in Update; with the stage at NONE, getting out
+                // meanwhile leaves the dropped-off passenger alone.
+                stageQuest = STAGE_QUEST.NONE;
                 isWaitNextCar = true;
             }
         }
@@ -260,6 +268,7 @@ public class TaxiPermanently : MonoBehaviour {
         var human = SpawnHuman(positions[indexPosition].startPosition.transform.position);
         passenger_charLige = human.GetComponent<CharLife>();
         tr_passenger = human.transform;
+        _thirdPersonCharacter = null; _aiCharacter = null; _aiChar = null;
         botAIChar = human.GetComponent<AICharacter>();
 
         // May be null if the player is on foot; OnGetInTheCar fills it in later.

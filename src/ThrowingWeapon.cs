@@ -36,7 +36,7 @@ public class ThrowingWeapon : Weapon
             return;
         }
 
-        weaponAmmo -= bulletsConsumedPerShot;
+        weaponAmmo = Mathf.Max(0, weaponAmmo - bulletsConsumedPerShot);
 
         audioSource.Stop();
         audioSource.Play();

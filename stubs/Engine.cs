@@ -65,12 +65,28 @@ namespace UnityEngine
         public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); } }
     }
 
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
         public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+
+        /// <summary>Plays the clip from a new object at position, removed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var source = new GameObject("Clip").AddComponent<AudioSource>();
+            source.transform.position = position;
+            source.clip = clip;
+            source.Play();
+            Destroy(source.gameObject, clip.length);
+        }
     }
 
     public class Animator : Behaviour

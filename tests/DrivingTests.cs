@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,8 +36,9 @@ public class DrivingTests : SceneTest
         {
             var passenger = Object.FindObjectsOfType<AIChar>().Last();
             Assert.Equal(start, passenger.transform.position);
-            Drive(car, start);
-            Assert.False(passenger.gameObject.activeSelf);
+            // Stopped 2 units short, the passenger walks over and boards.
+            Drive(car, start - Vector3.forward * 2);
+            RunUntil(() => !passenger.gameObject.activeSelf, 1);
             Assert.Empty(results);
             Drive(car, end);
             Assert.True(passenger.gameObject.activeSelf);
@@ -88,20 +91,26 @@ public class DrivingTests : SceneTest
         Assert.Equal(Start2, Object.FindObjectsOfType<AIChar>().Last().transform.position);
     }
 
-    [Fact]
-    public void TaxiSideJobPaysEachFareAndSendsTheNextPassengerLater()
+    static MiniMapMark TaxiSideJob()
     {
-        var car = CarScene(new Vector3(2, 0, 0));
         Npcs(NpcTypes.NpcType.footPassangers);
-        var profile = Add<Transform>("Profile").gameObject;
-        profile.SetActive(false);
-        Add<AchievementsUI>("Achievements", a => a.profileWindow = profile);
         var mark = Add<MiniMapMark>("Mark");
         Add<TaxiPermanently>("Taxi", t =>
         {
             t.taxiMiniMapMark = mark;
             t.positions = new[] { new TaxiPermanently.DataPositions { startPosition = Marker<Transform>("Start", t, Start1).gameObject, endPosition = Marker<Transform>("End", t, End1).gameObject } };
         });
+        return mark;
+    }
+
+    [Fact]
+    public void TaxiSideJobPaysEachFareAndSendsTheNextPassengerLater()
+    {
+        var car = CarScene(new Vector3(2, 0, 0));
+        var profile = Add<Transform>("Profile").gameObject;
+        profile.SetActive(false);
+        Add<AchievementsUI>("Achievements", a => a.profileWindow = profile);
+        var mark = TaxiSideJob();
         PressCarButton();
         Host.Frame();
         var passenger = Object.FindObjectOfType<AIChar>();
@@ -117,7 +126,56 @@ public class DrivingTests : SceneTest
 
         Assert.Single(Object.FindObjectsOfType<AIChar>());
         RunUntil(() => Object.FindObjectsOfType<AIChar>().Length == 2, 5.1f);
+        var next = Object.FindObjectsOfType<AIChar>()[1];
+        Assert.Equal(Start1, next.transform.position);
+        // The new passenger, not the last one, walks to a car stopped 2 units short.
+        Drive(car, Start1 - Vector3.forward * 2);
+        RunUntil(() => !next.gameObject.activeSelf, 1);
+    }
+
+    [Fact]
+    public void TaxiSideJobWaitsForTheCarButtonAndReplacesAKilledPassenger()
+    {
+        MainCamera();
+        Hud();
+        Player();
+        TaxiSideJob();
+        var log = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        Host.Frame();
+        Add<CarEnterBtn>("CarButton");
+        Host.Frame();
+        Console.SetError(log);
+        Assert.Empty(errors.ToString());
+        Object.FindObjectOfType<AIChar>().GetComponent<CharLife>().TakeDamage(100, null, 0);
+        RunUntil(() => Object.FindObjectsOfType<AIChar>().Length == 2, 5.1f);
         Assert.Equal(Start1, Object.FindObjectsOfType<AIChar>()[1].transform.position);
+    }
+
+    [Fact]
+    public void TaxiSideJobPassengerGetsOutOfAWreckedCar()
+    {
+        var car = CarScene(new Vector3(2, 0, 0));
+        TaxiSideJob();
+        PressCarButton();
+        var passenger = Object.FindObjectOfType<AIChar>();
+        Drive(car, Start1);
+        Assert.False(passenger.gameObject.activeSelf);
+        car.DealFireDamage(100);
+        Host.Frame();
+        Assert.True(passenger.gameObject.activeSelf);
+        RunUntil(() => Vector3.Distance(passenger.transform.position, Start1) <= 1, 1);
+
+        // The player walks to another car and delivers the fare in it.
+        PressCarButton();
+        WalkTo(CharParameters.inst, new Vector3(8, 0, -10));
+        var other = Car(new Vector3(8, 0, -12));
+        PressCarButton();
+        Drive(other, passenger.transform.position);
+        Assert.False(passenger.gameObject.activeSelf);
+        Drive(other, End1);
+        Assert.Equal(100, AchievementsManager.Gold);
     }
 
     [Theory]
@@ -177,7 +235,7 @@ public class DrivingTests : SceneTest
         var a = Add<CarWayPoint>("A");
         a.list_otm.Add(Add<CarWayPoint>("B", w => w.list_otm.Add(a), null, new Vector3(0, 0, 20)));
         var carPrefab = CarPrefab();
-        Accept(Host.Asset(() => Add<BaseQuest>("Stop", q => q.gameObject.AddComponent<StopTheCarJob>().car = carPrefab.transform)));
+        Accept(Quest<StopTheCarJob>("Stop", BaseQuest.QuestType.stop_car, j => j.car = carPrefab.transform));
         Host.Run(1);
         Assert.Empty(results);
         camera.transform.position = Vector3.zero;

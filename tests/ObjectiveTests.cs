@@ -119,7 +119,7 @@ public class ObjectiveTests : SceneTest
             m.missileVelocityMagnitude = 10;
             m.itemPrefab = Add<MolotovBottle>("Bottle", b =>
             {
-                b.gameObject.AddComponent<AudioSource>();
+                b.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
                 b.Sphere(0.1f, false);
                 b.firePrefab = Add<Fire>("Fire", f =>
                 {
