@@ -73,18 +73,18 @@ public class TaxiJob : MonoBehaviour
     {
         // Removing a freshly built delegate in OnDisable works because delegates compare equal by
         // target and method.
-        GTAQuestSystem.OnQuestCompleted += new Action<bool>(this.OnQuestComplate);
-        CarEnterBtn.inst.OnGetInTheCar.AddListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetInTheCar));
-        CarEnterBtn.inst.OnGetOutTheCar.AddListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetOutTheCar));
+        GTAQuestSystem.OnQuestCompleted += this.OnQuestComplate;
+        CarEnterBtn.inst.OnGetInTheCar.AddListener(this.OnGetInTheCar);
+        CarEnterBtn.inst.OnGetOutTheCar.AddListener(this.OnGetOutTheCar);
         // Enabling the component spawns the first passenger at once.
         this.ActiveSubQuest();
     }
 
     private void OnDisable()
     {
-        GTAQuestSystem.OnQuestCompleted -= new Action<bool>(this.OnQuestComplate);
-        CarEnterBtn.inst.OnGetInTheCar.RemoveListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetInTheCar));
-        CarEnterBtn.inst.OnGetOutTheCar.RemoveListener(new UnityEngine.Events.UnityAction<CharLife, CarLife>(this.OnGetOutTheCar));
+        GTAQuestSystem.OnQuestCompleted -= this.OnQuestComplate;
+        CarEnterBtn.inst.OnGetInTheCar.RemoveListener(this.OnGetInTheCar);
+        CarEnterBtn.inst.OnGetOutTheCar.RemoveListener(this.OnGetOutTheCar);
     }
 
     // Update is called once per frame
@@ -175,8 +175,8 @@ public class TaxiJob : MonoBehaviour
     private bool PassangerGoToCar(Transform passanger, Transform car)
     {
         // Only 1.5–6 units matters. Farther, the passenger does nothing; closer, they board.
-        float num = Vector3.Distance(this.tr_passenger.position, this.tr_playerCar.position);
-        if (num > 1.5f && num <= 6f)
+        float distance = Vector3.Distance(this.tr_passenger.position, this.tr_playerCar.position);
+        if (distance > 1.5f && distance <= 6f)
         {
             if (this._thirdPersonCharacter == null)
             {
@@ -200,7 +200,7 @@ public class TaxiJob : MonoBehaviour
             }
             this._thirdPersonCharacter.Move((this.tr_playerCar.position - this.tr_passenger.position).normalized, false, false);
         }
-        else if (num <= 1.5f)
+        else if (distance <= 1.5f)
         {
             // Boarding hides the passenger instead of seating a model; the AI components are
             // re-enabled for when GetOutPassenger shows them again.
@@ -221,24 +221,24 @@ public class TaxiJob : MonoBehaviour
             base.transform.GetComponentInParent<BaseQuest>().Completed(true);
             return;
         }
-        GameObject gameObject = this.SpawnHuman(this.positions[this.indexPosition].startPosition.transform.position);
-        gameObject.AddComponent<IndicateObjOnMap>();
-        this.passenger_charLige = gameObject.GetComponent<CharLife>();
-        this.tr_passenger = gameObject.transform;
+        GameObject human = this.SpawnHuman(this.positions[this.indexPosition].startPosition.transform.position);
+        human.AddComponent<IndicateObjOnMap>();
+        this.passenger_charLige = human.GetComponent<CharLife>();
+        this.tr_passenger = human.transform;
         this._thirdPersonCharacter = null; this._aiCharacter = null; this._aiChar = null;
-        this.botAIChar = gameObject.GetComponent<AICharacter>();
+        this.botAIChar = human.GetComponent<AICharacter>();
         // Null when the player is on foot; OnGetInTheCar fills it in later.
         this.tr_playerCar = CarEnterBtn.inst.GetTargetCar();
         if (this.tr_playerCar)
         {
             this.passenger_Car = this.tr_playerCar.GetComponent<CarLife>();
         }
-        gameObject.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.GREEN;
-        gameObject.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(true);
-        gameObject.GetComponent<AICharacter>().enabled = true;
+        human.AddComponent<TargetArrowNPC>().type = JoinArrow.ColorArrow.GREEN;
+        human.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter>().SetIsStandable(true);
+        human.GetComponent<AICharacter>().enabled = true;
         // AICharacter drives the walk to the pickup; AIChar stays off while the passenger belongs
         // to this job.
-        gameObject.GetComponent<AIChar>().enabled = false;
+        human.GetComponent<AIChar>().enabled = false;
     }
 
     private void GetOutPassenger()
@@ -246,17 +246,16 @@ public class TaxiJob : MonoBehaviour
         Vector3 origin = this.tr_playerCar.position;
         // Range(0, 100) yields 0–99, so 51–99 (49 of 100) place the passenger on the car's right,
         // the other 51 on its left.
-        float num = UnityEngine.Random.Range(0, 100) > 50 ? 1f : -1f;
+        float side = UnityEngine.Random.Range(0, 100) > 50 ? 1f : -1f;
         // 1.5 units along the car's right axis, signed by the side chosen above.
-        this.tr_passenger.transform.position = new Ray(origin, this.tr_playerCar.right).GetPoint(1.5f * num);
+        this.tr_passenger.transform.position = new Ray(origin, this.tr_playerCar.right).GetPoint(1.5f * side);
         this.tr_passenger.gameObject.SetActive(true);
     }
 
     private void OnGetInTheCar(CharLife charLife, CarLife carLife)
     {
         // Only the player-controlled character counts; NPCs entering cars are ignored.
-        bool flag = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
-        if (flag)
+        if (charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null)
         {
             this.passenger_Car = carLife;
             this.tr_playerCar = carLife.transform;
@@ -266,8 +265,7 @@ public class TaxiJob : MonoBehaviour
 
     private void OnGetOutTheCar(CharLife charLife, CarLife carLife)
     {
-        bool flag = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
-        if (flag)
+        if (charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null)
         {
             // Leaving the car mid-ride puts the passenger out beside it and returns to waiting for
             // pickup.
@@ -285,15 +283,15 @@ public class TaxiJob : MonoBehaviour
     {
         if (this._bossQuestNPC)
         {
-            GameObject gameObject = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.bosses).gameObject;
-            GameObject gameobject = UnityEngine.Object.Instantiate(gameObject);
-            gameobject.transform.position = position;
-            return gameobject;
+            GameObject boss = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.bosses).gameObject;
+            GameObject human = UnityEngine.Object.Instantiate(boss);
+            human.transform.position = position;
+            return human;
         }
-        GameObject gameObject2 = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.footPassangers).gameObject;
-        GameObject gameobject2 = UnityEngine.Object.Instantiate(gameObject2);
-        gameobject2.transform.position = position;
-        return gameobject2;
+        GameObject footPassanger = NpcAsset.Instance.GetRandomNpc(NpcTypes.NpcType.footPassangers).gameObject;
+        GameObject passenger = UnityEngine.Object.Instantiate(footPassanger);
+        passenger.transform.position = position;
+        return passenger;
     }
 
     private void OnQuestComplate(bool state)

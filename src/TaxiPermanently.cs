@@ -297,8 +297,7 @@ public class TaxiPermanently : MonoBehaviour {
     {
         // Only the player's character (the one with ThirdPersonUserControl) changes quest state;
         // NPCs using cars are ignored.
-        bool ThirdPersonUserControl = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
-        if (ThirdPersonUserControl)
+        if (charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null)
         {
             #region Old Version
             passenger_Car = carLife;
@@ -309,8 +308,7 @@ public class TaxiPermanently : MonoBehaviour {
     }
     void OnGetOutTheCar(CharLife charLife, CarLife carLife)
     {
-        bool ThirdPersonUserControl = charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null;
-        if (ThirdPersonUserControl)
+        if (charLife.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>() != null)
         {
             #region Old Version
             // Leaving the car mid-ride drops the passenger beside it and sends the quest back to
