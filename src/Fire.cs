@@ -35,7 +35,7 @@ public class Fire : MonoBehaviour
             {
                 // The copy clones this object's current state, including how long it has already
                 // burned, so a copy made late in its life burns out soon.
-                var firePrefab = Instantiate(gameObject, Vector3.zero, new Quaternion()) as GameObject;
+                var firePrefab = Instantiate(gameObject, Vector3.zero, new Quaternion());
                 firePrefab.transform.SetParent(other.gameObject.transform);
                 firePrefab.transform.localPosition = Vector3.zero;
             }

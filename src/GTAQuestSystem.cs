@@ -170,7 +170,7 @@ public class GTAQuestSystem : MonoBehaviour
     {
         // Replaces the template reference with a live copy at the origin; later reads use this
         // copy.
-        curQuest = ((Transform)Instantiate(curQuest.transform, Vector3.zero, new Quaternion())).GetComponent<BaseQuest>();
+        curQuest = Instantiate(curQuest.transform, Vector3.zero, new Quaternion()).GetComponent<BaseQuest>();
         var questLogString = string.Format("quest_{0}_{1}", PlayerPrefs.GetInt("CurQuest", 0) + 1, curQuest.questType.ToString());
         // Only side quests are tied to the side quest list.
         if (!questIsReady)

@@ -34,7 +34,7 @@ public class QuestRaceStartPoint : MonoBehaviour {
             finish_point.GetComponent<Collider>().enabled = true;
 
             // The rival spawns at this start point facing the same way, and drives to the finish.
-            Transform inst = (Transform)Instantiate(enemieCarPref, transform.position, transform.rotation);
+            Transform inst = Instantiate(enemieCarPref, transform.position, transform.rotation);
             RCC_AICarController rai = inst.gameObject.AddComponent<RCC_AICarController>();
             RCC_CarControllerV3 rcar = inst.gameObject.GetComponent<RCC_CarControllerV3>();
             rcar.canControl = true;

@@ -79,7 +79,7 @@ public class RangedWeapon : Weapon
                 if (hit.rigidbody.transform.root.GetComponent<CharLife>())
                 {
                     hit.rigidbody.transform.root.GetComponent<CharLife>().TakeDamage(damage, gameObject, 0.2f);
-                    localBlood = Instantiate(blood, hit.point, new Quaternion()) as Transform;
+                    localBlood = Instantiate(blood, hit.point, new Quaternion());
                     Destroy(localBlood.gameObject, 0.5f);
                 }
 
@@ -97,7 +97,7 @@ public class RangedWeapon : Weapon
             // rigidbody.
             if (localBlood == null)
             {
-                localBlood = Instantiate(sparks, hit.point, new Quaternion()) as Transform;
+                localBlood = Instantiate(sparks, hit.point, new Quaternion());
                 Destroy(localBlood.gameObject, 0.3f);
             }
         }

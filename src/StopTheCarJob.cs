@@ -14,7 +14,7 @@ public class StopTheCarJob : MonoBehaviour {
         // Random.Range with ints excludes the upper bound, so the last waypoint is never chosen;
         // at least two waypoints are needed for a non-empty range.
         CarWayPoint point = dps[UnityEngine.Random.Range(0, dps.Length-1)];
-        curJob = (Transform)Instantiate(car, point.transform.position, default(Quaternion));
+        curJob = Instantiate(car, point.transform.position, default(Quaternion));
 
         // Faces the car toward the waypoint's first linked point before it drives off.
         curJob.LookAt(point.list_otm[0].transform.position);

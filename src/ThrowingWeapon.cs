@@ -20,7 +20,7 @@ public class ThrowingWeapon : Weapon
     {
         base.Start();
 
-        audioSource = (AudioSource)GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
 
     void Update()
@@ -43,7 +43,7 @@ public class ThrowingWeapon : Weapon
 
         var position = transform.position;
         // Spawned 0.3 units ahead of the holder's root so it does not start inside the thrower.
-        var item = Instantiate(itemPrefab, position + transform.root.forward * 0.3f, new Quaternion()) as GameObject;
+        var item = Instantiate(itemPrefab, position + transform.root.forward * 0.3f, new Quaternion());
 
         var itemRb = item.GetComponent<Rigidbody>();
         // missileDirection is in the root's local axes, in the order x forward, y up, z right. For

@@ -38,8 +38,6 @@ public class WeaponAsset : ScriptableObject
     public Weapon GetWeapon(Weapon.WeaponID weaponID)
     {
         // Returns the first match, or null when no weapon has this ID.
-        var weapon = weapons.Find(x => x.weaponID == weaponID);
-
-        return weapon;
+        return weapons.Find(x => x.weaponID == weaponID);
     }
 }
