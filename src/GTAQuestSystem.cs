@@ -175,7 +175,7 @@ public class GTAQuestSystem : MonoBehaviour
         // Only side quests are tied to the side quest list.
         if (!questIsReady)
         {
-            curQuest.SetParentQuestList(QuestList.GetQuestList("subQuestesGroup1_"));
+            curQuest.SetParentQuestList(QuestList.GetQuestList(QuestList.PrefStringSub1));
         }
         if (OnQuestStarted != null) OnQuestStarted();
         MediatorUnityAnalytics.QuestAccept(questLogString);
@@ -230,7 +230,7 @@ public class GTAQuestSystem : MonoBehaviour
 
     void PreperSubQuest()
     {
-        InitPublicParamOfQuest(QuestList.GetRandomQuest("subQuestesGroup1_"), true);
+        InitPublicParamOfQuest(QuestList.GetRandomQuest(QuestList.PrefStringSub1), true);
     }
 
     void PreperQuest()
