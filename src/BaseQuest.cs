@@ -70,23 +70,23 @@ public class BaseQuest : MonoBehaviour {
     }
 
     /// <summary>
-    /// vol means success, and rewards are paid only then. XP is added only when positive.
+    /// Rewards are paid only on success, and XP only when positive.
     /// </summary>
-    public void Completed(bool vol)
+    public void Completed(bool success)
     {
         if (_parentQuestList != null)
         {
-            _parentQuestList.QuestCompleted(vol);
+            _parentQuestList.QuestCompleted(success);
         }
         else
         {
-            GTAQuestSystem.inst.QuestCompletedInter(vol, true);
+            GTAQuestSystem.inst.QuestCompletedInter(success, true);
         }
 
         // Destroy takes effect at the end of the frame, so the rewards below still run.
         Destroy(this.gameObject);
 
-        if (vol)
+        if (success)
         {
             AchievementsManager.AddGold(gold);
 

@@ -35,9 +35,9 @@ public class Fire : MonoBehaviour
             {
                 // The copy clones this object's current state, including how long it has already
                 // burned, so a copy made late in its life burns out soon.
-                var firePrefab = Instantiate(gameObject, Vector3.zero, new Quaternion());
-                firePrefab.transform.SetParent(other.gameObject.transform);
-                firePrefab.transform.localPosition = Vector3.zero;
+                var fireCopy = Instantiate(gameObject, Vector3.zero, new Quaternion());
+                fireCopy.transform.SetParent(other.gameObject.transform);
+                fireCopy.transform.localPosition = Vector3.zero;
             }
         }
     }

@@ -32,11 +32,11 @@ public class KillEnemiesJob : MonoBehaviour {
     /// and 3 give five slots, indices 0-1 for the first item and 2-4 for the second.
     /// </summary>
     private void SpawnBots() {
-        int xp = 0;
+        int total = 0;
         foreach(EnemyItem item in enemies) {
-            xp += item.count;
+            total += item.count;
         }
-        enems = new Transform[xp];
+        enems = new Transform[total];
 
         int j = 0;
         foreach (EnemyItem item in enemies) {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class StopTheCarJob : MonoBehaviour {
     public Transform car;
-    private Transform curJob;
+    private Transform curCar;
     private Rigidbody rbCar;
     // Use this for initialization
     void Start () {
@@ -14,12 +14,12 @@ public class StopTheCarJob : MonoBehaviour {
         // Random.Range with ints excludes the upper bound, so the last waypoint is never chosen;
         // at least two waypoints are needed for a non-empty range.
         CarWayPoint point = dps[UnityEngine.Random.Range(0, dps.Length-1)];
-        curJob = Instantiate(car, point.transform.position, default(Quaternion));
+        curCar = Instantiate(car, point.transform.position, default(Quaternion));
 
         // Faces the car toward the waypoint's first linked point before it drives off.
-        curJob.LookAt(point.list_otm[0].transform.position);
-        RCC_AICarController rai = curJob.gameObject.AddComponent<RCC_AICarController>();
-        RCC_CarControllerV3 rcar = curJob.gameObject.GetComponent<RCC_CarControllerV3>();
+        curCar.LookAt(point.list_otm[0].transform.position);
+        RCC_AICarController rai = curCar.gameObject.AddComponent<RCC_AICarController>();
+        RCC_CarControllerV3 rcar = curCar.gameObject.GetComponent<RCC_CarControllerV3>();
         rcar.canControl = true;
 
         rai.limitSpeed = true;
@@ -36,30 +36,30 @@ public class StopTheCarJob : MonoBehaviour {
 
         // Starts the car moving at 10 units/s so it is not standing still on the first frame,
         // which would count as stopped.
-        curJob.GetComponent<Rigidbody>().velocity = curJob.forward * 10;
+        curCar.GetComponent<Rigidbody>().velocity = curCar.forward * 10;
 
         //состовляем квест
-        curJob.gameObject.AddComponent<IndicateObjOnMap>();
+        curCar.gameObject.AddComponent<IndicateObjOnMap>();
 
-        rbCar = curJob.GetComponent<Rigidbody>();
+        rbCar = curCar.GetComponent<Rigidbody>();
     }
 
     void OnDestroy()
     {
-        if (curJob)
+        if (curCar)
         {
-            Destroy(curJob.gameObject.GetComponent<IndicateObjOnMap>());
+            Destroy(curCar.gameObject.GetComponent<IndicateObjOnMap>());
         }
     }
     // Update is called once per frame
     void Update () {
         // The car counts as stopped below 0.5 units/s, and only while the camera is within 30
         // units of it.
-        if(rbCar.velocity.magnitude < 0.5f && Vector3.Distance(curJob.position, Camera.main.transform.position) < 30)
+        if(rbCar.velocity.magnitude < 0.5f && Vector3.Distance(curCar.position, Camera.main.transform.position) < 30)
         {
             GetComponentInParent<BaseQuest>().Completed(true);
-            curJob.GetComponent<RCC_AICarController>().enabled = false;
-            Destroy(curJob.gameObject, 3f);
+            curCar.GetComponent<RCC_AICarController>().enabled = false;
+            Destroy(curCar.gameObject, 3f);
         }
 	}
 }

@@ -53,7 +53,7 @@ public class Weapon : MonoBehaviour {
                 if (Time.time > nextTimeShoot) {
                     if (Time.time > _shotTime) {
                         nextTimeShoot = Time.time + shootingFrequency;
-                        SingleAttack(strangth1);
+                        SingleAttack(_strength);
                         _shotTime = 0f;
                     }
                 }
@@ -70,9 +70,9 @@ public class Weapon : MonoBehaviour {
     /// <summary>
     /// The strength given to StartAttack is reused for every shot fired by ManualUpdate.
     /// </summary>
-    private float strangth1;
+    private float _strength;
     public virtual void StartAttack(float strength) {
-        strangth1 = strength;
+        _strength = strength;
         shooting = true;
     }
 
